@@ -15,8 +15,7 @@ namespace windowsTest
       : System.Windows.Forms.UserControl
     {
         /// <summary>
-        /// Signature used to marshal a request result onto the UI thread through BeginInvoke;
-        /// UpdateUi is defined in another part of this class.
+        /// Signature used to marshal a request result onto the UI thread through BeginInvoke.
         /// </summary>
         private delegate void UpdateUiDelegate(PhysicsResultEventArgs msvc);
 
@@ -144,6 +143,36 @@ namespace windowsTest
         private void ClearErrors()
         {
             ErrorsTextBox.Text = "";
+        }
+
+        /// <summary>
+        /// Shows a result on the UI thread. A CompleteEventArgs refills the sources and the rows
+        /// together and clears the selection; the result information replaces the error text and
+        /// brings the errors tab forward when there is any; the Get button is enabled again.
+        /// </summary>
+        private void UpdateUi(PhysicsResultEventArgs msvc)
+        {
+            CompleteEventArgs complete = msvc as CompleteEventArgs;
+            if (complete != null)
+            {
+                // The selection is dropped before the rows, so a selection change raised while
+                // clearing does not look up a row that is gone.
+                m_slvsIndex = -1;
+                m_SelectedSource = null;
+                m_CompatibleSources = complete.CompatibleSources;
+                CompatibleSourcesListView.Items.Clear();
+                foreach (CompatibleSource source in m_CompatibleSources)
+                {
+                    CompatibleSourcesListView.Items.Add(new ListViewItem(new string[] { source.Manufacturer,
+                        source.Model, source.InterfaceTypes, source.SerialNumber, source.VisaAddress }));
+                }
+            }
+            UpdateErrors(msvc.ResultInformation);
+            if (msvc.ResultInformation.Length > 0)
+            {
+                tabControl1.SelectedTab = tabPage2;
+            }
+            GetSourcesButton.Enabled = true;
         }
         #endregion
         #region CompatibleSources Request event handlers

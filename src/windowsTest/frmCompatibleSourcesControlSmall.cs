@@ -93,6 +93,30 @@ namespace windowsTest
             m_Errors = info.ToString();
         }
 
+        /// <summary>
+        /// Shows a result on the UI thread. A CompleteEventArgs refills the sources and the rows
+        /// together and clears the selection; the result information becomes the Errors text.
+        /// </summary>
+        private void UpdateUi(PhysicsResultEventArgs msvc)
+        {
+            CompleteEventArgs complete = msvc as CompleteEventArgs;
+            if (complete != null)
+            {
+                // The selection is dropped before the rows, so a selection change raised while
+                // clearing does not look up a row that is gone.
+                m_slvsIndex = -1;
+                m_SelectedSource = null;
+                m_CompatibleSources = complete.CompatibleSources;
+                CompatibleSourcesListView.Items.Clear();
+                foreach (CompatibleSource source in m_CompatibleSources)
+                {
+                    CompatibleSourcesListView.Items.Add(new ListViewItem(new string[] { source.Manufacturer,
+                        source.Model, source.InterfaceTypes, source.SerialNumber, source.VisaAddress }));
+                }
+            }
+            UpdateErrors(msvc.ResultInformation);
+        }
+
         #endregion
         #region CompatibleSources Request event handlers
 
