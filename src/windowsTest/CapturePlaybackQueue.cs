@@ -310,7 +310,7 @@ namespace windowsTest
 
         /// <summary>
         /// Timer callback on a thread-pool thread; state is the PlaybackState captured when this
-        /// request was launched.
+        /// request was launched. A request still running is marked TimedOut and aborted.
         /// </summary>
         void RequestTimeout(Object state)
         {
@@ -328,6 +328,11 @@ namespace windowsTest
                         request = m_CurrentPlaybackRequest.Request;
                     }
                 }
+            }
+            // Aborted outside the lock: AbortComplete takes the lock to release the queue.
+            if (request != null)
+            {
+                request.Abort();
             }
         }
 

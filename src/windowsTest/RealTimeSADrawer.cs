@@ -581,8 +581,8 @@ namespace windowsTest
             m_PersistenceDisplay.CScale.XDataMax = maxXScale;
             m_PersistenceDisplay.CScale.XStyle = XAxisType.Fixed;
 
-            m_PersistenceDisplay.CScale.YMax = minYScale;
-            m_PersistenceDisplay.CScale.YMin = maxYScale;
+            m_PersistenceDisplay.CScale.YMax = maxYScale;
+            m_PersistenceDisplay.CScale.YMin = minYScale;
             m_PersistenceDisplay.CScale.YStyle = YAxisType.Fixed;
 
             // Width of one frequency bin; 100 MHz over 1000 bins gives 100 kHz per point.
@@ -597,8 +597,8 @@ namespace windowsTest
                 m_WhiteTraceDisplay.CScale.XDataMax = maxXScale;
                 m_WhiteTraceDisplay.CScale.XStyle = XAxisType.Fixed;
 
-                m_WhiteTraceDisplay.CScale.YMax = minYScale;
-                m_WhiteTraceDisplay.CScale.YMin = maxYScale;
+                m_WhiteTraceDisplay.CScale.YMax = maxYScale;
+                m_WhiteTraceDisplay.CScale.YMin = minYScale;
                 m_WhiteTraceDisplay.CScale.YStyle = YAxisType.Fixed;
 
                 m_WhiteTraceDisplay.CData.XDelta = eventData.Span / eventData.FrequencyBins;

@@ -267,6 +267,9 @@ namespace windowsTest
             // Every layout case below starts from the default 3x2 grid set by ResetDisplay and
             // changes only what differs. A case that leaves a control alone keeps its default cell
             // and visibility.
+            // Cells are moved with layout suspended: Mono's table layout throws on the overlapping
+            // placements met on the way from one layout to the next.
+            TableLayout.SuspendLayout();
             ResetDisplay();
 
             switch (activeResults)
@@ -378,6 +381,7 @@ namespace windowsTest
                     this.IQDrawEngine.Visible = false;
                     break;
             }
+            TableLayout.ResumeLayout();
         }
 
         public void ResetDisplay()
