@@ -143,14 +143,18 @@ namespace Agilent.SAPhysics.RealTimeSA
 
     public class RealTimeSARequest : PhysicsRequest
     {
+        /// <summary>
+        /// Each run brings Frames frames; each frame acquires FFTsPerFrame spectra (one
+        /// spectrogram slice each) and PvTScansPerFrame power-vs-time scans.
+        /// </summary>
         public const int Frames = 20;
         public const int FFTsPerFrame = 8;
-        public const int FrequencyBins = 1024;
-        public const int AmplitudeBins = 100;
         public const int PvTScansPerFrame = 4;
-        public const int PvTScanLength = 1024;
-        public const double PvTScanDuration = 1e-3;
-        public const double NoiseFloor = -100;
+        private const int FrequencyBins = 1024;
+        private const int AmplitudeBins = 100;
+        private const int PvTScanLength = 1024;
+        private const double PvTScanDuration = 1e-3;
+        private const double NoiseFloor = -100;
         private const double InputImpedance = 50;
 
         private Guid m_CaptureID = Guid.NewGuid();
