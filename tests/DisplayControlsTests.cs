@@ -50,8 +50,8 @@ namespace PhysicsTestControls.Tests
             using (Ui.Show(histogram))
             {
                 histogram.MaxBinCount = 100;
-                histogram.PlotHistogram(new int[] { 7, 0, 1, 10, 100, 0, 0, 0, 0 }, 1, 4, 2);
-                Assert.Equal(new int[] { 0, 1, 128, 255, 0, 0, 0, 0 }, Pixels.Of(histogram, "m_Bitmap"));
+                histogram.PlotHistogram(new int[] { 7, 0, 1, 10, 100, 1000, 0, 0, 0 }, 1, 4, 2);
+                Assert.Equal(new int[] { 0, 1, 128, 255, 255, 0, 0, 0 }, Pixels.Of(histogram, "m_Bitmap"));
 
                 histogram.Normalize = true;
                 histogram.PlotHistogram(new int[] { 0, 1, 10, 1000 }, 0, 2, 2);

@@ -438,13 +438,12 @@ namespace windowsTest
                     }
                     else
                     {
-                        // The byte cast happens before Math.Min, so a count above the assumed
-                        // maximum (possible when Normalize is off) wraps around modulo 256 instead
-                        // of being clamped by the Min.
+                        // Math.Min clamps a count above the assumed maximum (possible when
+                        // Normalize is off) to 255.
                         ox = Math.Min(
                             //translate the logarithm of count to a
                             //value suitable for colormap display
-                            (byte)(Math.Floor(Math.Log10(Data[idx1 + DataOffset]) * k + 1))
+                            (int)Math.Floor(Math.Log10(Data[idx1 + DataOffset]) * k + 1)
                             , (byte)255);
                     }
                     if (m_Fade)
