@@ -216,7 +216,7 @@ namespace PhysicsTestControls.Tests
             }
             spectrogram.ScrollLines(2);
             spectrogram.MarkerLine = 50;
-            Assert.Equal(spectrogram.BottomOfScreen, spectrogram.MarkerLine);
+            Assert.Equal(spectrogram.BottomOfScreen - spectrogram.TopOfScreen, spectrogram.MarkerLine);
             spectrogram.MarkerLineAbsolute = 3;
             Assert.Equal(1u, spectrogram.MarkerLine);
             Assert.Equal(3u, spectrogram.MarkerLineAbsolute);

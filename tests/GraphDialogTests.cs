@@ -33,6 +33,11 @@ namespace PhysicsTestControls.Tests
                 Ui.Field<Button>(dialog, "ResetButton").PerformClick();
                 Assert.Equal(0, graph.CScale.XDataMin);
                 Assert.Equal(100, graph.CScale.XDataMax);
+
+                // The centre and span boxes show 6172.5 and 12345 rounded; the typed range stays.
+                max.Text = "12345";
+                Assert.Equal(0, graph.CScale.XDataMin);
+                Assert.Equal(12345, graph.CScale.XDataMax);
             }
         }
 

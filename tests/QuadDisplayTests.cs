@@ -115,6 +115,56 @@ namespace PhysicsTestControls.Tests
         }
 
         [Fact]
+        public void SubtractingNoiseNeedsAFloorStoredOnTheSameBinGrid()
+        {
+            using (QuadRig rig = new QuadRig(ActiveResults.Persistence))
+            {
+                rig.Run();
+                RealTimeSADrawer drawer = rig.Part<RealTimeSADrawer>("m_RTSADrawer");
+                PhysicsDrawEngineCtl persistence = rig.Part<PhysicsDrawEngineCtl>("PersistenceDrawEngine");
+                int[] counts = (int[])rig.LastPersistence.Histogram.Clone();
+                drawer.SubtractNoise = new CheckBox();
+                drawer.SubtractNoise.Checked = true;
+                drawer.PlotHistogram(new RealTimeSADrawer.HistogramDrawerData(rig.LastPersistence));
+                Assert.Equal(counts, persistence.CMap.SumCounts);
+
+                drawer.StoreNoise = new CheckBox();
+                drawer.StoreNoise.Checked = true;
+                drawer.PlotHistogram(new RealTimeSADrawer.HistogramDrawerData(rig.LastPersistence, new int[counts.Length / 2], 0, 512, 5e6));
+                drawer.StoreNoise.Checked = false;
+                drawer.PlotHistogram(new RealTimeSADrawer.HistogramDrawerData(rig.LastPersistence));
+                Assert.Equal(counts, persistence.CMap.SumCounts);
+
+                drawer.StoreNoise.Checked = true;
+                drawer.PlotHistogram(new RealTimeSADrawer.HistogramDrawerData(rig.LastPersistence));
+                Assert.All(persistence.CMap.SumCounts, count => Assert.Equal(0, count));
+            }
+        }
+
+        [Fact]
+        public void FramesAreDrawnFromTheDataTheyCarryAndAnEmptyPowergramFrameIsSkipped()
+        {
+            using (QuadRig rig = new QuadRig(ActiveResults.Spectrogram | ActiveResults.PowerVsTime))
+            {
+                List<NewSpectrogramDataEventArgs> frames = new List<NewSpectrogramDataEventArgs>();
+                rig.Request.NewSpectrogramData += (sender, args) => frames.Add(args);
+                rig.Run();
+                SpectrogramControl spectrogram = rig.Part<SpectrogramControl>("Spectrogram");
+                int lines = frames[0].NumberOfScanLines;
+                double[] processed = Enumerable.Repeat(spectrogram.MaxValue, lines * 1024).ToArray();
+                rig.Part<RealTimeSADrawer>("m_RTSADrawer").PlotSpectrogram(new RealTimeSADrawer.SpectrogramDrawerData(frames[0], processed, 0, 1024));
+                Assert.All(Pixels.Of(spectrogram, "m_SpectrogramBitmap").Take(lines * 1024), index => Assert.Equal(255, index));
+
+                SpectrogramControl powergram = rig.Part<SpectrogramControl>("Powergram");
+                uint drawLine = powergram.CurrentDrawLine;
+                NewPowerVsTimeDataEventArgs empty = rig.PowerVsTimes.Last();
+                typeof(ScanDataEventArgs).GetProperty("NumberOfScanLines").SetValue(empty, 0);
+                rig.Display.NewData(empty, RealTimeSARequest.PvTScansPerFrame);
+                Assert.Equal(drawLine, powergram.CurrentDrawLine);
+            }
+        }
+
+        [Fact]
         public void SpectrogramScrollsWhenNewLinesPassTheLastRow()
         {
             using (QuadRig rig = new QuadRig(ActiveResults.Spectrogram))

@@ -46,6 +46,28 @@ namespace PhysicsTestControls.Tests
         }
 
         [Fact]
+        public void EditsCoupleWithTheShownValuesAndTextThatIsNoNumberIsRefused()
+        {
+            frmSweepControl sweep = new frmSweepControl();
+            using (Ui.Show(sweep))
+            {
+                Ui.Enter(Ui.Field<TextBox>(sweep, "StopTextBox"), "65e6");
+                Assert.Equal(45e6, sweep.StartFreq);
+                Assert.Equal(55e6, sweep.CF);
+                Assert.Equal(20e6, sweep.Span);
+
+                TextBox start = Ui.Field<TextBox>(sweep, "StartTextBox");
+                Ui.Enter(start, "abc");
+                CancelEventArgs leaving = new CancelEventArgs();
+                Ui.Raise(start, "OnValidating", leaving);
+                Assert.True(leaving.Cancel);
+                Ui.Enter(Ui.Field<TextBox>(sweep, "SweepTimeTextBox"), "");
+                Assert.Equal(45e6, sweep.StartFreq);
+                Assert.Equal(1, sweep.SweepTime);
+            }
+        }
+
+        [Fact]
         public void UnitsRescaleTheTextAndEnteredValuesAreReadBackInHz()
         {
             frmSweepControl sweep = new frmSweepControl();
@@ -231,7 +253,8 @@ namespace PhysicsTestControls.Tests
                 ToolStripMenuItem previous = Ui.Field<ToolStripMenuItem>(log, "PreviousError");
 
                 next.PerformClick();
-                Assert.Equal(Offset(box, "Error: two"), box.SelectionStart);
+                Assert.Equal(Offset(box, "Error: one"), box.SelectionStart);
+                next.PerformClick();
                 next.PerformClick();
                 next.PerformClick();
                 Assert.Equal(Offset(box, "Error: three"), box.SelectionStart);
@@ -250,6 +273,10 @@ namespace PhysicsTestControls.Tests
                 Assert.Equal(0, regions.Items.Count);
                 next.PerformClick();
                 Assert.Equal(0, box.SelectionStart);
+                log.Append(new PhysicsInformation[] { new PhysicsInformation(InformationType.Information, "again"),
+                    new PhysicsInformation(InformationType.Error, "four") });
+                next.PerformClick();
+                Assert.Equal(Offset(box, "Error: four"), box.SelectionStart);
             }
         }
     }
@@ -289,6 +316,10 @@ namespace PhysicsTestControls.Tests
                 Assert.Equal(Control.DefaultBackColor, arm.BackColor);
                 Assert.Equal(Control.DefaultBackColor, triggered.BackColor);
                 Assert.Equal(Color.Black, triggered.ForeColor);
+
+                trigger.Dispose();
+                Assert.Null(Ui.Field<Delegate>(request, "Triggered"));
+                Assert.Null(Ui.Field<Delegate>(request, "WaitingToArmTrigger"));
             }
         }
     }

@@ -524,7 +524,8 @@ namespace windowsTest
 
             if (SubtractNoise != null)
             {
-                if (SubtractNoise.Checked)
+                // Only a floor stored on this frame's bin grid is subtracted.
+                if (SubtractNoise.Checked && m_NoiseHistogram != null && m_NoiseHistogram.Length == sumCount)
                 {
                     // Subtraction works in place on the caller's histogram buffer, so the counts
                     // that reach the map are the reduced ones.
@@ -741,7 +742,7 @@ namespace windowsTest
             {
                 // Each scan line is one block of FrequencyBins values laid end to end after the
                 // offset.
-                m_SpectrogramDisplay.AddScan(eventData.EventArgs.SpectrogramData, (eventData.EventArgs.SpectrogramDataOffset+eventData.FrequencyBins*i), eventData.FrequencyBins);
+                m_SpectrogramDisplay.AddScan(eventData.SpectrogramData, (eventData.SpectrogramDataOffset+eventData.FrequencyBins*i), eventData.FrequencyBins);
             }
 
             m_SpectrogramDisplay.ShowMarker = true;
@@ -766,6 +767,11 @@ namespace windowsTest
             if (m_AdcOverRange != null)
             {
                 m_AdcOverRange.Visible = eventData.EventArgs.ADCOverRange;
+            }
+            // As for the spectrogram, a frame with no new scan lines leaves the displays untouched.
+            if (eventData.EventArgs.NumberOfScanLines == 0)
+            {
+                return;
             }
 
             // Each power-vs-time scan here is treated as exactly 1024 points, both for the trace

@@ -97,11 +97,11 @@ public partial class SpectrogramControl : UserControl {
     public uint MarkerLine {
 	    get { return m_MarkerLine; }
 	    set {
-   	        // Value is relative to the top of the screen and is clamped to m_BottomOfScreen, so a
-   	        // marker can never sit past the last drawn row.
+   	        // Value is relative to the top of the screen and is clamped to the bottom of the
+   	        // screen, so a marker can never sit past the last drawn row.
    	        uint newMarker = value;
-            if (newMarker > m_BottomOfScreen)
-                newMarker = m_BottomOfScreen;
+            if (newMarker > m_BottomOfScreen - m_TopOfScreen)
+                newMarker = m_BottomOfScreen - m_TopOfScreen;
             if (newMarker!=m_MarkerLine) {
                 m_MarkerLine = newMarker;
 	            if (m_ShowMarker  && UpdateDisplay)
@@ -113,7 +113,7 @@ public partial class SpectrogramControl : UserControl {
 	public uint MarkerLineAbsolute {
 		get { return MarkerLine + m_TopOfScreen;}
 		// Unsigned subtraction: a value below TopOfScreen wraps to a huge number, which the
-		// MarkerLine clamp then pulls down to BottomOfScreen.
+		// MarkerLine clamp then pulls down to the bottom of the screen.
 		set { MarkerLine = value - m_TopOfScreen;}
 	}
 
@@ -423,7 +423,8 @@ public partial class SpectrogramControl : UserControl {
 			// Marker row scaled to the drawn height below the 20-pixel top margin, e.g. line 50 of
 			// 100 at Height 220 gives y = 120.
 			int y = 20 + (int) ((m_MarkerLine* (Height-20))/(uint) m_ScanLines);
-			e.Graphics.DrawLine(new Pen(c),30,y,Width-10,y);
+			using (Pen pen = new Pen(c))
+				e.Graphics.DrawLine(pen,30,y,Width-10,y);
 		}
 	}
 

@@ -17,11 +17,14 @@ namespace windowsTest {
 		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && (components != null))
+			if (disposing && (m_Request != null))
 			{
 				DisconnectEvent("Triggered", m_TriggerEventHandler);
 				DisconnectEvent("WaitingToArmTrigger", m_WaitToArmTriggerEventHandler);
 				DisconnectEvent("WaitForTrigger", m_WaitForTriggerEventHandler);
+			}
+			if (disposing && (components != null))
+			{
 				components.Dispose();
 			}
 			base.Dispose(disposing);

@@ -20,7 +20,7 @@ namespace windowsTest {
 		}
 
 		/// <summary>
-		/// Must be called before Dispose, which unhooks the same three events from m_Request.
+		/// Dispose unhooks the same three events from m_Request.
 		/// </summary>
 		public void ConnectEvents(IPhysicsRequest request) {
 			m_Request = request;

@@ -27,7 +27,7 @@ namespace windowsTest
         private List<Int32> m_ErrorList;
         private ToolStripMenuItem NextError;
         private ToolStripMenuItem PreviousError;
-        private int m_CurrentError;
+        private int m_CurrentError = -1;
 
         public frmErrorGridControl()
         {
@@ -93,6 +93,7 @@ namespace windowsTest
             this.ErrorRegion.Items.Clear();
             ErrorTextBox.Text = "";
             m_ErrorList.Clear();
+            m_CurrentError = -1;
         }
 
         public override String ToString()
@@ -243,7 +244,8 @@ namespace windowsTest
 
         private void NextError_Click(object sender, EventArgs e)
         {
-            if (this.m_CurrentError>= 0 && this.m_CurrentError < this.m_ErrorList.Count - 1)
+            // The index is -1 until an error is shown, so the first Next shows the first error.
+            if (this.m_CurrentError < this.m_ErrorList.Count - 1)
             {
                 this.m_CurrentError++;
                 this.ErrorTextBox.SelectionStart = this.m_ErrorList[this.m_CurrentError];

@@ -46,6 +46,8 @@ namespace windowsTest
 		{
 			// This call is required by the Windows Form Designer.
 			InitializeComponent();
+			// The stored values start as the boxes show them, so a first edit couples with those.
+			GetData(out m_StartFreq, out m_StopFreq, out m_SweepTime, out m_CF, out m_Span);
 		}
 
 		/// <summary>
@@ -371,6 +373,11 @@ namespace windowsTest
 
 		private void StartTextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			if (!IsNumber(this.StartTextBox.Text))
+			{
+				e.Cancel = true;
+				return;
+			}
 			// Text is in the displayed units, so it is converted back to Hz before coupling.
 			double t = Parse(this.StartTextBox.Text);
 			CoupleStartFreq(t);
@@ -466,6 +473,14 @@ namespace windowsTest
             }
             m_coupling = false;
         }
+        /// <summary>
+        /// True when the text reads as a number, so Parse and the sweep time's parse succeed.
+        /// </summary>
+        private bool IsNumber(string s)
+        {
+            double v;
+            return double.TryParse(s, out v);
+        }
         private double Parse(string s)
         {
             double v = double.Parse(s);
@@ -491,18 +506,33 @@ namespace windowsTest
 
 		private void SpanTextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			if (!IsNumber(this.SpanTextBox.Text))
+			{
+				e.Cancel = true;
+				return;
+			}
 			double t = Parse(this.SpanTextBox.Text);
 			CoupleSpan(t);
 		}
 
 		private void CFTextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			if (!IsNumber(this.CFTextBox.Text))
+			{
+				e.Cancel = true;
+				return;
+			}
 			double t = Parse(this.CFTextBox.Text);
             CoupleCF(t);
 		}
 
 		private void StopTextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			if (!IsNumber(this.StopTextBox.Text))
+			{
+				e.Cancel = true;
+				return;
+			}
 			Double t = Parse(this.StopTextBox.Text);
             CoupleStopFreq(t);            
 		}
@@ -548,8 +578,9 @@ namespace windowsTest
 
         private void SpanTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {            
-            // Enter applies the value at once, as losing focus does, and Handled stops the beep.
-            if (e.KeyChar == '\r')
+            // Enter applies a number at once, as losing focus does, and Handled stops the beep;
+            // Enter on text that is no number is left to the box.
+            if (e.KeyChar == '\r' && IsNumber(SpanTextBox.Text))
             {                
                 e.Handled = true;
                 double t = Parse(this.SpanTextBox.Text);
@@ -559,7 +590,7 @@ namespace windowsTest
 
         private void CFTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && IsNumber(CFTextBox.Text))
             {
                 e.Handled = true; // Stops the 'Beep'
                 double d = Parse(CFTextBox.Text);
@@ -569,7 +600,7 @@ namespace windowsTest
 
         private void StartTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && IsNumber(StartTextBox.Text))
             {                
                 e.Handled = true;
                 double d = Parse(StartTextBox.Text);
@@ -579,7 +610,7 @@ namespace windowsTest
 
         private void StopTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && IsNumber(StopTextBox.Text))
             {
                 e.Handled = true;
                 double d = Parse(StopTextBox.Text);
@@ -615,13 +646,18 @@ namespace windowsTest
 
         private void SweepTimeTextBox_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (!IsNumber(SweepTimeTextBox.Text))
+            {
+                e.Cancel = true;
+                return;
+            }
             // Could be ints or floats no units so don't use Parse
             CoupleSweepTime(double.Parse(SweepTimeTextBox.Text));
         }
 
         private void SweepTimeTextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && IsNumber(SweepTimeTextBox.Text))
             {
                 e.Handled = true;
                 // Could be ints or floats no units so don't use Parse

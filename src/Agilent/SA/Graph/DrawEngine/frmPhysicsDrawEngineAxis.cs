@@ -18,6 +18,7 @@ namespace Agilent.SA.Graph.DrawEngine
         private double m_Max;
         private double m_ResetMin;
         private double m_ResetMax;
+        private bool m_UpdatingDisplay;
 
         public frmPhysicsDrawEngineAxis(DrawEngineCtl engineIn, AxisType whichIn)
         {
@@ -71,10 +72,13 @@ namespace Agilent.SA.Graph.DrawEngine
 
         private void UpdateDisplay()
         {
+            bool wasUpdatingDisplay = m_UpdatingDisplay;
+            m_UpdatingDisplay = true;
             ChangeDisplay(MaxValueTextBox, m_Max);
             ChangeDisplay(MinValueTextBox, m_Min);
             ChangeDisplay(CenterValueTextBox, (m_Max + m_Min)/2);
             ChangeDisplay(SpanValueTextBox, (m_Max - m_Min));
+            m_UpdatingDisplay = wasUpdatingDisplay;
         }
 
         private void ValueTextChanged(object sender, EventArgs e)
@@ -92,7 +96,12 @@ namespace Agilent.SA.Graph.DrawEngine
                 return;
             }
 
-            if (textBox == MaxValueTextBox)
+            if (m_UpdatingDisplay)
+            {
+                // A box rewritten by UpdateDisplay shows the range rounded, so its text leaves the
+                // range as it is; the range is still sent on to the graph below.
+            }
+            else if (textBox == MaxValueTextBox)
             {
                 m_Max = value;
             }
