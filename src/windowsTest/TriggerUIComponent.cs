@@ -45,7 +45,6 @@ namespace windowsTest {
 			EventInfo ei = m_Request.GetType().GetEvent(eventName);
 
 			Type t = ei.EventHandlerType;
-			ConstructorInfo[] ci = t.GetConstructors();
 			//Get the Namespace to look for the shim class in
 			List<Type> shimClasses;
 			// A plain EventHandler gives no namespace hint, so shims are sought beside the request
@@ -92,14 +91,14 @@ namespace windowsTest {
 		/// <summary>
 		/// Try to make the callbacks threadsafe by using Invoke/InvokeRequired
 		/// </summary>
-		private delegate void UIUpdateDeleage(Object source, Object sender);
+		private delegate void UIUpdateDelegate(Object sender, Object args);
 
-		private void TriggeredCallback(Object source, Object sender) {
+		private void TriggeredCallback(Object sender, Object args) {
 
 			// Events may arrive on a measurement thread; labels are only touched on the UI thread,
 			// so the call re-posts itself through Invoke.
 			if (this.InvokeRequired) {
-				this.Invoke(new UIUpdateDeleage(this.TriggeredCallback), new Object[] { source, sender });
+				this.Invoke(new UIUpdateDelegate(this.TriggeredCallback), new Object[] { sender, args });
 				return;
 			}
 			TriggeredLabel.ForeColor = Color.White;
@@ -107,19 +106,19 @@ namespace windowsTest {
 			
 		}
 
-		private void WaitToArmTriggerCallback(Object source, Object sender) {
+		private void WaitToArmTriggerCallback(Object sender, Object args) {
 			if (this.InvokeRequired) {
-				this.Invoke(new UIUpdateDeleage(this.WaitToArmTriggerCallback), new Object[] { source, sender });
+				this.Invoke(new UIUpdateDelegate(this.WaitToArmTriggerCallback), new Object[] { sender, args });
 				return;
 			}
 
-			PropertyInfo[] props = (sender.GetType()).GetProperties();
+			PropertyInfo[] props = (args.GetType()).GetProperties();
 			foreach (PropertyInfo prop in props) {
 				// The first bool property of the event args is taken as the waiting flag: yellow
 				// while waiting, green once done.
 				if (prop.PropertyType != typeof(bool))
 					continue;
-				Boolean waiting = (Boolean)(prop.GetValue(sender, null));
+				Boolean waiting = (Boolean)(prop.GetValue(args, null));
 				if (waiting) {
 					WaitingToArmLabel.ForeColor = Color.Black;
 					WaitingToArmLabel.BackColor = Color.Yellow;
@@ -131,16 +130,16 @@ namespace windowsTest {
 			}
 		}
 
-		private void WaitForTriggerCallback(Object source, Object sender) {
+		private void WaitForTriggerCallback(Object sender, Object args) {
 			if (this.InvokeRequired) {
-				this.Invoke(new UIUpdateDeleage(this.WaitForTriggerCallback), new Object[] { source, sender });
+				this.Invoke(new UIUpdateDelegate(this.WaitForTriggerCallback), new Object[] { sender, args });
 				return;
 			}
-			PropertyInfo[] props = (sender.GetType()).GetProperties();
+			PropertyInfo[] props = (args.GetType()).GetProperties();
 			foreach (PropertyInfo prop in props) {
 				if (prop.PropertyType != typeof(bool))
 					continue;
-				Boolean waiting = (Boolean)(prop.GetValue(sender, null));
+				Boolean waiting = (Boolean)(prop.GetValue(args, null));
 				if (waiting) {
 					WaitingForTriggerLabel.ForeColor = Color.Black;
 					WaitingForTriggerLabel.BackColor = Color.Yellow;
