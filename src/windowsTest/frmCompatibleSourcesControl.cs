@@ -17,7 +17,7 @@ namespace windowsTest
         /// <summary>
         /// Signature used to marshal a request result onto the UI thread through BeginInvoke.
         /// </summary>
-        private delegate void UpdateUiDelegate(PhysicsResultEventArgs msvc);
+        private delegate void UpdateUiDelegate(PhysicsResultEventArgs result);
 
         #region Member Data
         private CompatibleSourcesRequest m_CompatibleSourcesRequest = null;
@@ -27,7 +27,7 @@ namespace windowsTest
         /// Index of the row currently painted as selected, or -1 when none is, so the next
         /// selection change can restore its colours.
         /// </summary>
-        private int                      m_slvsIndex = -1;
+        private int                      m_SelectedIndex = -1;
         private CompatibleSource         m_SelectedSource = null;
         /// <summary>
         /// Parallel to the list view rows: row i shows m_CompatibleSources[i], so both must be
@@ -150,14 +150,14 @@ namespace windowsTest
         /// together and clears the selection; the result information replaces the error text and
         /// brings the errors tab forward when there is any; the Get button is enabled again.
         /// </summary>
-        private void UpdateUi(PhysicsResultEventArgs msvc)
+        private void UpdateUi(PhysicsResultEventArgs result)
         {
-            CompleteEventArgs complete = msvc as CompleteEventArgs;
+            CompleteEventArgs complete = result as CompleteEventArgs;
             if (complete != null)
             {
                 // The selection is dropped before the rows, so a selection change raised while
                 // clearing does not look up a row that is gone.
-                m_slvsIndex = -1;
+                m_SelectedIndex = -1;
                 m_SelectedSource = null;
                 m_CompatibleSources = complete.CompatibleSources;
                 CompatibleSourcesListView.Items.Clear();
@@ -167,8 +167,8 @@ namespace windowsTest
                         source.Model, source.InterfaceTypes, source.SerialNumber, source.VisaAddress }));
                 }
             }
-            UpdateErrors(msvc.ResultInformation);
-            if (msvc.ResultInformation.Length > 0)
+            UpdateErrors(result.ResultInformation);
+            if (result.ResultInformation.Length > 0)
             {
                 tabControl1.SelectedTab = tabPage2;
             }
@@ -212,14 +212,14 @@ namespace windowsTest
         /// Uses asynchronous invokation to marshal to GUI thread and then
         /// performs its updates
         /// </summary>
-        private void Completed(object sender, object msvc)
+        private void Completed(object sender, object args)
         {
             // BeginInvoke throws if the control handle is not created or already destroyed, for
             // example after the host closes; the result is then dropped silently.
             try
             {
                 UpdateUiDelegate updateUi = new UpdateUiDelegate(this.UpdateUi);
-                this.BeginInvoke(updateUi, new object[] { msvc });
+                this.BeginInvoke(updateUi, new object[] { args });
             }
             catch { }            
         }
@@ -250,25 +250,25 @@ namespace windowsTest
         {
             // Restores default colours on the previous row before the new one is read; the index
             // must still be valid for the current rows.
-            if (m_slvsIndex > -1)
+            if (m_SelectedIndex > -1)
             {
-                CompatibleSourcesListView.Items[m_slvsIndex].BackColor = System.Drawing.SystemColors.Window;
-                CompatibleSourcesListView.Items[m_slvsIndex].ForeColor = System.Drawing.SystemColors.WindowText;
+                CompatibleSourcesListView.Items[m_SelectedIndex].BackColor = System.Drawing.SystemColors.Window;
+                CompatibleSourcesListView.Items[m_SelectedIndex].ForeColor = System.Drawing.SystemColors.WindowText;
             }
 
             // FocusedItem is used instead of SelectedItems; with no focused item IndexOf gives -1
             // and the selection is cleared.
             ListViewItem lvi = CompatibleSourcesListView.FocusedItem;
-            m_slvsIndex = CompatibleSourcesListView.Items.IndexOf(lvi);
+            m_SelectedIndex = CompatibleSourcesListView.Items.IndexOf(lvi);
 
-            if (m_slvsIndex > -1)
+            if (m_SelectedIndex > -1)
             {
-                CompatibleSourcesListView.Items[m_slvsIndex].BackColor = System.Drawing.SystemColors.Highlight;
-                CompatibleSourcesListView.Items[m_slvsIndex].ForeColor = System.Drawing.SystemColors.HighlightText;
+                CompatibleSourcesListView.Items[m_SelectedIndex].BackColor = System.Drawing.SystemColors.Highlight;
+                CompatibleSourcesListView.Items[m_SelectedIndex].ForeColor = System.Drawing.SystemColors.HighlightText;
 
                 // Relies on m_CompatibleSources matching the rows one to one, with the same order
                 // and count.
-                m_SelectedSource = m_CompatibleSources[m_slvsIndex];
+                m_SelectedSource = m_CompatibleSources[m_SelectedIndex];
                 if (OnSourceSelected != null)
                     OnSourceSelected(this, new SourceSelectedEventArgs(true));
             }

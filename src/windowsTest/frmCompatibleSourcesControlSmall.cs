@@ -14,7 +14,7 @@ namespace windowsTest
     public partial class frmCompatibleSourcesControlSmall
       : System.Windows.Forms.UserControl
     {
-        private delegate void UpdateUiDelegate(PhysicsResultEventArgs msvc);
+        private delegate void UpdateUiDelegate(PhysicsResultEventArgs result);
 
         #region Member Data
         private CompatibleSourcesRequest m_CompatibleSourcesRequest = null;
@@ -22,7 +22,7 @@ namespace windowsTest
         /// <summary>
         /// Index of the row painted as selected, or -1 when none is.
         /// </summary>
-        private int                      m_slvsIndex = -1;
+        private int                      m_SelectedIndex = -1;
         private CompatibleSource         m_SelectedSource = null;
         private string                   m_Errors = string.Empty;
         /// <summary>
@@ -97,14 +97,14 @@ namespace windowsTest
         /// Shows a result on the UI thread. A CompleteEventArgs refills the sources and the rows
         /// together and clears the selection; the result information becomes the Errors text.
         /// </summary>
-        private void UpdateUi(PhysicsResultEventArgs msvc)
+        private void UpdateUi(PhysicsResultEventArgs result)
         {
-            CompleteEventArgs complete = msvc as CompleteEventArgs;
+            CompleteEventArgs complete = result as CompleteEventArgs;
             if (complete != null)
             {
                 // The selection is dropped before the rows, so a selection change raised while
                 // clearing does not look up a row that is gone.
-                m_slvsIndex = -1;
+                m_SelectedIndex = -1;
                 m_SelectedSource = null;
                 m_CompatibleSources = complete.CompatibleSources;
                 CompatibleSourcesListView.Items.Clear();
@@ -114,7 +114,7 @@ namespace windowsTest
                         source.Model, source.InterfaceTypes, source.SerialNumber, source.VisaAddress }));
                 }
             }
-            UpdateErrors(msvc.ResultInformation);
+            UpdateErrors(result.ResultInformation);
         }
 
         #endregion
@@ -154,14 +154,14 @@ namespace windowsTest
         /// Uses asynchronous invokation to marshal to GUI thread and then
         /// performs its updates
         /// </summary>
-        private void Completed(object sender, object msvc)
+        private void Completed(object sender, object args)
         {
             // BeginInvoke fails when the control handle is missing or destroyed; such results are
             // dropped silently.
             try
             {
                 UpdateUiDelegate updateUi = new UpdateUiDelegate(this.UpdateUi);
-                this.BeginInvoke(updateUi, new object[] { msvc });
+                this.BeginInvoke(updateUi, new object[] { args });
             }
             catch { }            
         }
@@ -190,24 +190,24 @@ namespace windowsTest
 
         private void CompatibleSourcesListView_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            if (m_slvsIndex > -1)
+            if (m_SelectedIndex > -1)
             {
-                CompatibleSourcesListView.Items[m_slvsIndex].BackColor = System.Drawing.SystemColors.Window;
-                CompatibleSourcesListView.Items[m_slvsIndex].ForeColor = System.Drawing.SystemColors.WindowText;
+                CompatibleSourcesListView.Items[m_SelectedIndex].BackColor = System.Drawing.SystemColors.Window;
+                CompatibleSourcesListView.Items[m_SelectedIndex].ForeColor = System.Drawing.SystemColors.WindowText;
             }
 
             // With no focused item IndexOf returns -1, which clears the selection and tells the
             // host so.
             ListViewItem lvi = CompatibleSourcesListView.FocusedItem;
-            m_slvsIndex = CompatibleSourcesListView.Items.IndexOf(lvi);
+            m_SelectedIndex = CompatibleSourcesListView.Items.IndexOf(lvi);
 
-            if (m_slvsIndex > -1)
+            if (m_SelectedIndex > -1)
             {
-                CompatibleSourcesListView.Items[m_slvsIndex].BackColor = System.Drawing.SystemColors.Highlight;
-                CompatibleSourcesListView.Items[m_slvsIndex].ForeColor = System.Drawing.SystemColors.HighlightText;
+                CompatibleSourcesListView.Items[m_SelectedIndex].BackColor = System.Drawing.SystemColors.Highlight;
+                CompatibleSourcesListView.Items[m_SelectedIndex].ForeColor = System.Drawing.SystemColors.HighlightText;
 
                 // Assumes m_CompatibleSources still matches the rows in order and count.
-                m_SelectedSource = m_CompatibleSources[m_slvsIndex];
+                m_SelectedSource = m_CompatibleSources[m_SelectedIndex];
                 if (OnSourceSelected != null)
                   OnSourceSelected(this, new SourceSelectedEventArgs(true));
             }
