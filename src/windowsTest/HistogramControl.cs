@@ -185,14 +185,14 @@ namespace windowsTest
         }
         private unsafe void CreatePalette()
         {
-            int bytesPerPixel = 11;
+            int paletteWidth = 11;
             int height = 512;
             Rectangle rect;
             int rowPaddedLen;
             //alloc 8bpp bitmap for palette
-            //bitmap is (bytesPerPixel, height)
-            rect = new Rectangle(0, 0, bytesPerPixel, height);
-            m_PaletteBitmap = new Bitmap(bytesPerPixel, height, 
+            //bitmap is (paletteWidth, height)
+            rect = new Rectangle(0, 0, paletteWidth, height);
+            m_PaletteBitmap = new Bitmap(paletteWidth, height, 
                                         System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
             //get raw pointer to bitmap memory
             System.Drawing.Imaging.BitmapData bmpData = m_PaletteBitmap.LockBits(rect, 
@@ -203,7 +203,7 @@ namespace windowsTest
             // Rows are padded to 4 bytes and the fill writes two rows per value, so the 256 gray
             // levels fill all 512 rows, top row 255 and bottom 0. That draws the colour scale with
             // high counts at the top.
-            rowPaddedLen = ((bytesPerPixel + 3) & (~3)) * 2;
+            rowPaddedLen = ((paletteWidth + 3) & (~3)) * 2;
 
             //create bitmap data for palette image
             byte * pBmpRow = (byte*)srcAddr.ToPointer();
@@ -339,7 +339,7 @@ namespace windowsTest
                 if (m_PaletteBitmap != null && m_DisplayScale)
                 {
                     e.Graphics.DrawImage(m_PaletteBitmap, 10 , 20, 
-                        10, (float)(height));
+                        10, height);
                 }
                 // The labels sit just under the histogram's bottom edge and follow the same
                 // offsets as the image.
@@ -444,7 +444,7 @@ namespace windowsTest
                             //translate the logarithm of count to a
                             //value suitable for colormap display
                             (int)Math.Floor(Math.Log10(Data[idx1 + DataOffset]) * k + 1)
-                            , (byte)255);
+                            , 255);
                     }
                     if (m_Fade)
                     {

@@ -422,7 +422,7 @@ public partial class SpectrogramControl : UserControl {
 
 			// Marker row scaled to the drawn height below the 20-pixel top margin, e.g. line 50 of
 			// 100 at Height 220 gives y = 120.
-			int y = 20 + (int) ((m_MarkerLine* (Height-20))/(uint) m_ScanLines);
+			int y = 20 + (int) ((m_MarkerLine* (Height-20))/m_ScanLines);
 			using (Pen pen = new Pen(c))
 				e.Graphics.DrawLine(pen,30,y,Width-10,y);
 		}
