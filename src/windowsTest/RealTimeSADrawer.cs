@@ -510,7 +510,7 @@ namespace windowsTest
                     // The stored floor is reallocated only when the bin grid size changes, so a
                     // stored floor survives frames of the same shape but is discarded after a
                     // change of frequency or amplitude bins.
-                    if (m_NoiseHistogram == null || m_NoiseHistogram.Length != (eventData.FrequencyBins * eventData.EventArgs.AmplitudeBins))
+                    if (m_NoiseHistogram == null || m_NoiseHistogram.Length != sumCount)
                     {
                         m_NoiseHistogram = new int[eventData.FrequencyBins * eventData.EventArgs.AmplitudeBins];
                     }
@@ -518,7 +518,7 @@ namespace windowsTest
                     // Takes a snapshot of the current counts so later frames can subtract it; this
                     // runs every frame while the box stays checked, so the stored floor keeps
                     // tracking the live data.
-                    Array.Copy(eventData.SourceData, eventData.SourceDataOffset, m_NoiseHistogram, 0, (eventData.FrequencyBins * eventData.EventArgs.AmplitudeBins));
+                    Array.Copy(eventData.SourceData, eventData.SourceDataOffset, m_NoiseHistogram, 0, sumCount);
                 }
             }
 
@@ -529,7 +529,7 @@ namespace windowsTest
                 {
                     // Subtraction works in place on the caller's histogram buffer, so the counts
                     // that reach the map are the reduced ones.
-                    for (int i = 0; i < (eventData.FrequencyBins * eventData.EventArgs.AmplitudeBins); i++)
+                    for (int i = 0; i < sumCount; i++)
                     {
                         eventData.SourceData[i + eventData.SourceDataOffset] -= m_NoiseHistogram[i];
                         // Counts are clamped at zero because a bin can hold fewer hits now than in
@@ -650,8 +650,8 @@ namespace windowsTest
         /// <param name="eventData"></param>
         public void PlotSpectrum(SpectrumDrawerData eventData)
         {
-            double[] unityArray = new double[eventData.FrequencyBins];
-            double[] zeroArray = new double[eventData.FrequencyBins];
+            double[] frequencies = new double[eventData.FrequencyBins];
+            double[] amplitudes = new double[eventData.FrequencyBins];
 
             // Frequencies here are relative to the centre, running from -Span/2 upward in
             // Span/FrequencyBins steps; the spectrum display therefore shows an offset axis.
@@ -663,14 +663,14 @@ namespace windowsTest
 
             for (int i = 0; i < eventData.FrequencyBins; i++)
             {
-                unityArray[i] = freq;
-                zeroArray[i] = source[i + sourceIndex];
+                frequencies[i] = freq;
+                amplitudes[i] = source[i + sourceIndex];
                 freq = freq + freqDelta;
             }
 
             if (m_SpectrumDisplay != null)
             {
-                m_SpectrumDisplay.CData.DataXYSet(unityArray, zeroArray, null, eventData.FrequencyBins, 0);
+                m_SpectrumDisplay.CData.DataXYSet(frequencies, amplitudes, null, eventData.FrequencyBins, 0);
                 m_SpectrumDisplay.Refresh();
             }
 
@@ -684,11 +684,11 @@ namespace windowsTest
                 m_PersistenceDisplay.CMap.AllowNewScan = true;
                 // The white trace shares the absolute-frequency axis of the persistence map, so
                 // the centre frequency is added back to each point.
-                for (int i = 0; i < unityArray.Length; i++)
+                for (int i = 0; i < frequencies.Length; i++)
                 {
-                    unityArray[i] += CenterFrequency;
+                    frequencies[i] += CenterFrequency;
                 }
-                m_WhiteTraceDisplay.CData.DataXYSet(unityArray, zeroArray, null, eventData.FrequencyBins, 0);
+                m_WhiteTraceDisplay.CData.DataXYSet(frequencies, amplitudes, null, eventData.FrequencyBins, 0);
                 m_WhiteTraceDisplay.Refresh();
             }
         }
@@ -702,7 +702,7 @@ namespace windowsTest
         {
             if (m_SpectrogramDisplay == null)
             {
-                return; ;
+                return;
             }
 
             if (m_AdcOverRange != null)
@@ -731,11 +731,11 @@ namespace windowsTest
             // When the new lines would run past the last row, the display is scrolled first by the
             // overflow amount. Example: 100 rows, drawing at row 95, 10 new lines gives 4 free
             // rows and a scroll of 6.
-            if ((uint)m_SpectrogramDisplay.CurrentDrawLine + eventData.EventArgs.NumberOfScanLines >= m_SpectrogramDisplay.ScanLines)
+            if (m_SpectrogramDisplay.CurrentDrawLine + eventData.EventArgs.NumberOfScanLines >= m_SpectrogramDisplay.ScanLines)
             {
                 // Unsigned arithmetic; this relies on CurrentDrawLine being below ScanLines.
-                uint sendLines = m_SpectrogramDisplay.ScanLines - m_SpectrogramDisplay.CurrentDrawLine - 1;
-                m_SpectrogramDisplay.ScrollLines((uint)eventData.EventArgs.NumberOfScanLines - sendLines);
+                uint freeLines = m_SpectrogramDisplay.ScanLines - m_SpectrogramDisplay.CurrentDrawLine - 1;
+                m_SpectrogramDisplay.ScrollLines((uint)eventData.EventArgs.NumberOfScanLines - freeLines);
             }
  
             for (int i = 0; i < eventData.EventArgs.NumberOfScanLines; i++)
@@ -800,10 +800,10 @@ namespace windowsTest
 
             // Same overflow scrolling as the spectrogram: scroll by the number of new lines that
             // do not fit in the remaining rows.
-            if ((uint)m_PowergramDisplay.CurrentDrawLine + eventData.EventArgs.NumberOfScanLines >= m_PowergramDisplay.ScanLines)
+            if (m_PowergramDisplay.CurrentDrawLine + eventData.EventArgs.NumberOfScanLines >= m_PowergramDisplay.ScanLines)
             {
-                uint sendLines = m_PowergramDisplay.ScanLines - m_PowergramDisplay.CurrentDrawLine - 1;
-                m_PowergramDisplay.ScrollLines((uint)eventData.EventArgs.NumberOfScanLines - sendLines);
+                uint freeLines = m_PowergramDisplay.ScanLines - m_PowergramDisplay.CurrentDrawLine - 1;
+                m_PowergramDisplay.ScrollLines((uint)eventData.EventArgs.NumberOfScanLines - freeLines);
             }
  
             for (int i = 0; i < eventData.EventArgs.NumberOfScanLines; i++)
