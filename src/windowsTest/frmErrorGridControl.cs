@@ -98,7 +98,7 @@ namespace windowsTest
 
         public override String ToString()
         {
-            return ErrorTextBox.Text.ToString();
+            return ErrorTextBox.Text;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace windowsTest
                 // Builds a 256-entry hue ramp. Index 0 maps to hue 270 and index 255 to about 1.05
                 // (270 * (1 - 255/256)), so low map levels take the high hues and the top level is
                 // near hue 0.
-                userColors[i] = HsbToRgb(270.0 * (1.0 - (double)i / 256.0), 1.0, 1.0);
+                userColors[i] = HsbToRgb(270.0 * (1.0 - i / 256.0), 1.0, 1.0);
             }
             // The map reads UserColors only when ColorType is User, and ColorCount must match the
             // 256 entries built above.

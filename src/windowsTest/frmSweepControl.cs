@@ -388,8 +388,7 @@ namespace windowsTest
 
             double stopFreq = StopFreq;
             // CF is the midpoint; for example start 45e6 and stop 55e6 give CF 50e6 and span 10e6.
-            double newCF = startFreq + (stopFreq - startFreq)/2.0;
-            CF = newCF;
+            CF = startFreq + (stopFreq - startFreq)/2.0;
             Span = (stopFreq - startFreq);
 
             StopFreq = stopFreq;
@@ -408,8 +407,7 @@ namespace windowsTest
             m_coupling = true;
 
             double startFreq = StartFreq;
-            double newCF = startFreq + (stopFreq - startFreq)/2.0;
-            CF = newCF;
+            CF = startFreq + (stopFreq - startFreq)/2.0;
             Span = (stopFreq - startFreq);
 
             StartFreq = startFreq;
